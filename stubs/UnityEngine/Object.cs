@@ -61,6 +61,7 @@ namespace UnityEngine
 		internal bool started;
 		public T GetComponent<T> () where T : class { return gameObject.GetComponent<T> (); }
 
+		internal Component Copy () { return (Component)MemberwiseClone (); }
 		internal virtual void Cloned () { }
 		internal void Remap (Dictionary<object, object> map)
 		{
@@ -145,7 +146,7 @@ namespace UnityEngine
 			foreach (Component c in components)
 			{
 				if (c is Transform || c.destroyed) continue;
-				Component n = (Component)c.MemberwiseClone ();
+				Component n = c.Copy ();
 				n.gameObject = g; n.started = false; n.Cloned ();
 				g.components.Add (n);
 				map [c] = n;
