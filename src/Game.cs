@@ -947,7 +947,8 @@ public class Game : MonoBehaviour {
 
 	public static void Swap (GameObject objA, GameObject objB) {
 		// Only two ninjas of different colours swap. Each is set up again as a ninja with the
-		// other's colour, so the objects keep their positions.
+		// other's colour, so the objects keep their positions; a negative rateHead keeps a head a
+		// head and adds the swap effect.
 		Ball scrA = objA.GetComponent<Ball>();
 		Ball scrB = objB.GetComponent<Ball>();
 		if (scrA.type != Ball.TYPE.NINJA) return;
@@ -957,8 +958,8 @@ public class Game : MonoBehaviour {
 		Ball.COLOR swp = scrA.color;
 		Ball.COLOR bws = scrB.color;
 
-		scrA.SetUp(Ball.TYPE.NINJA, bws);
-		scrB.SetUp(Ball.TYPE.NINJA, swp);
+		scrA.SetUp(Ball.TYPE.NINJA, bws, -1f);
+		scrB.SetUp(Ball.TYPE.NINJA, swp, -1f);
 		Sound.Play(SE.SWAP);
 	}
 
