@@ -982,6 +982,8 @@ public class Game : MonoBehaviour {
 		case "TorvirioMenu":
 			switch(MUI.DialogUpdate(moaiButton)) {
 			case "0":
+				ToLanguageChange();
+				break;
 			case "ScreenCancel":
 			case "Cancel":
 				Sound.Play(Sound.SE.CANCEL);
@@ -1787,6 +1789,14 @@ public class Game : MonoBehaviour {
 		stageRateHead =		stage[lvl - MIN_LEVEL].rateHead;
 		stageRateBomb =		stage[lvl - MIN_LEVEL].rateBomb;
 		stageMaxBomb =		stage[lvl - MIN_LEVEL].maxBomb;
+	}
+
+	void OnApplicationPause(bool pause) {
+		if (pause) SetLocalNotification();
+	}
+
+	void OnApplicationQuit() {
+		SetLocalNotification();
 	}
 
 	public static void SetLocalNotification() {
