@@ -66,7 +66,7 @@ public static class MUI
 		if (footer != string.Empty && System.Array.IndexOf (balloonLanguages, footer) < 0) footer = balloonLanguages [0];
 		board.Init (new Vector3 (Mathf.Clamp (viewport.x, 0.25f, 0.75f), Mathf.Clamp (viewport.y, 0.15f, 0.85f), Game.OVERFLOW_LINE));
 		board.SetMaterial ("Balloon" + footer);
-		board.SetText (Localize.GetTextMulti (key));
+		board.GetComponent<Text> ().text = Localize.GetTextMulti (key);
 		board.AddFadeIn (0f, 0.25f);
 		board.AddFadeOut (time - 0.5f, 0.5f);
 		board.AddEnd (time);
