@@ -107,13 +107,13 @@ public class Signboard : MonoBehaviour
 				SetAlpha (1f - rate);
 				break;
 			case ACT.ZOOM:
-				transform.localScale = Vector3.Lerp (s.from, Vector3.Scale (s.from, s.to), rate);
+				transform.localScale = s.from + (Vector3.Scale (s.from, s.to) - s.from) * rate;
 				break;
 			case ACT.ROTATE:
-				transform.localEulerAngles = Vector3.Lerp (s.from, s.from + s.to, rate);
+				transform.localEulerAngles = s.from + s.to * rate;
 				break;
 			case ACT.MOVE:
-				transform.position = Vector3.Lerp (s.from, Camera.main.ViewportToWorldPoint (s.to), rate);
+				transform.position = s.from + (Camera.main.ViewportToWorldPoint (s.to) - s.from) * rate;
 				break;
 			case ACT.PERIOD:
 				IsPeriod = true;
