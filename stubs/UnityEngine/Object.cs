@@ -89,6 +89,7 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public bool activeSelf { get; private set; } = true;
 		public Transform transform { get; private set; }
+		public GameObject gameObject { get { return this; } }
 		internal List<Component> components = new List<Component> ();
 		internal bool asset;
 

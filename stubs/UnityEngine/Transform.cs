@@ -64,6 +64,7 @@ namespace UnityEngine
 		}
 
 		public void Rotate (Vector3 axis, float angle) { localEulerAngles += axis * angle; }
+		public void Rotate (Vector3 eulers) { localEulerAngles += eulers; }
 	}
 
 	public class RectTransform : Transform
