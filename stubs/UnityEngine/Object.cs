@@ -61,7 +61,14 @@ namespace UnityEngine
 		internal bool started;
 		public T GetComponent<T> () where T : class { return gameObject.GetComponent<T> (); }
 
-		internal Component Copy () { return (Component)MemberwiseClone (); }
+		/// <summary>Engine parts copy whole; the game's components copy their public fields, and the rest starts fresh.</summary>
+		internal Component Copy ()
+		{
+			if (GetType ().Assembly == typeof (Component).Assembly) return (Component)MemberwiseClone ();
+			Component n = (Component)Activator.CreateInstance (GetType ());
+			foreach (FieldInfo f in GetType ().GetFields (BindingFlags.Instance | BindingFlags.Public)) f.SetValue (n, f.GetValue (this));
+			return n;
+		}
 		internal virtual void Cloned () { }
 		internal void Remap (Dictionary<object, object> map)
 		{
