@@ -70,7 +70,7 @@ public class Ball : MonoBehaviour
 	/// ExplodeStart goes on only while this is zero or less, then sets it to 0.01, and the
 	/// EXPLOSION mode adds elapsed seconds until COUNT_LIMIT_EXPLODE.
 	/// </summary>
-	public float			countDown = 30.0f;
+	public float			countDown = 0.0f;
 	/// <summary>
 	/// A negative value means no shrink is running; Damage sets it to 0 and Update moves it toward
 	/// 1 second.
