@@ -1,7 +1,14 @@
+// One test a job of the design's list, played through the console player from the start.
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class JobTests
 {
+	/// <summary>An Easy game with its first two hints (ninja, bomb) dismissed; seed 1 lays reds at the bottom.</summary>
+	const string READY = "wait 0.5;click StartEasy;wait 12;tap 240 400;wait 7;tap 240 400;wait 0.5;";
+	const string CHAIN = "down 177 86;move 153 157;move 232 151;move 239 86;up;";
+	const string TOUCH_BOMB = "down 36 243;wait 0.1;up;";
+
 	[Fact]
 	public void StartOpensTheTitleWithHighScoresAndMusic ()
 	{
@@ -12,6 +19,15 @@ public class JobTests
 	}
 
 	[Fact]
+	public void IntroNinjasRunThenTheTitleAdvertises ()
+	{
+		string output = Player.Play ("wait 8");
+		int hidden = output.IndexOf ("ads: banner hidden");
+		Assert.True (hidden > 0);
+		Assert.True (output.LastIndexOf ("ads: banner shown") > hidden);
+	}
+
+	[Fact]
 	public void StartingAGameShowsTheBannerCoinsAndLevel ()
 	{
 		string output = Player.Play ("wait 0.5;click StartNormal;wait 0.6;show");
@@ -19,5 +35,145 @@ public class JobTests
 		Assert.Contains ("text Text_Coins: ●0", output);
 		Assert.Contains ("text Text_Level: R.6", output);
 		Assert.Contains ("sound Sound/SE/StageStart", output);
+	}
+
+	[Fact]
+	public void PiecesDropInTheLevelsColoursOnlyAfterTheBanner ()
+	{
+		Assert.DoesNotContain ("piece", Player.Play ("wait 0.5;click StartEasy;wait 0.9;show"));
+		string show = Player.LastShow (Player.Play (READY + "show"));
+		Assert.Matches ("piece Ball\\(", show);
+		Assert.Matches ("piece Bomb", show);
+		Assert.DoesNotMatch ("piece (?!Ball\\((Red|Green|Blue)\\)|Bomb)", show);
+	}
+
+	[Fact]
+	public void AChainOfThreeStrikesThemAndCollectsCoins ()
+	{
+		string output = Player.Play (READY + CHAIN + "wait 3;show");
+		Assert.Contains ("sound Sound/SE/Erasure", output);
+		Assert.Equal (3, Regex.Matches (output, "sound Sound/SE/Slash").Count);
+		Assert.Contains ("sound Sound/SE/Coin/Coin_Small", output);
+		Assert.Matches ("text Text_Coins: ●[1-9]", Player.LastShow (output));
+	}
+
+	[Fact]
+	public void AShortChainCancelsWithTheCantKillHint ()
+	{
+		string output = Player.Play (READY + "down 177 86;move 153 157;up;wait 0.5;show");
+		Assert.Contains ("sound Sound/System/CANCEL", output);
+		Assert.Contains ("text Signboard_XY: Chain 3 or more / of one colour.", output);
+		Assert.DoesNotContain ("Erasure", output);
+	}
+
+	[Fact]
+	public void DraggingOneNinjaOntoAnotherColourSwapsThem ()
+	{
+		string output = Player.Play (READY + "down 177 86;wait 0.1;move 108 92;wait 0.1;up;wait 0.5;show");
+		Assert.Contains ("sound Sound/SE/Swap", output);
+		Assert.Contains ("piece Ball(Red) at 108 92", output);
+		Assert.Contains ("piece Ball(Green) at 177 86", output);
+	}
+
+	[Fact]
+	public void TouchingABombEndsTheGameWithTheResult ()
+	{
+		string output = Player.Play (READY + TOUCH_BOMB + "wait 14;show;click Leaderboard;click Share;click Back;wait 0.1;show");
+		Assert.Contains ("sound Sound/SE/ExplodeBomb", output);
+		Assert.Contains ("sound Sound/SE/GameOverStartBeep", output);
+		Assert.Contains ("text Text_Coin: 0 coins", output);
+		Assert.Contains ("text Text_Level: 3 rank", output);
+		Assert.Contains ("text Text_Score: 0 pts", output);
+		Assert.Contains ("ranking: reported 0 to LEADERBOARD_EASY_ID", output);
+		Assert.Contains ("ranking: leaderboard LEADERBOARD_EASY_ID best 0", output);
+		Assert.Contains ("open url: https://twitter.com/intent/tweet?text=I%20scored%200%20in%20Chain%20Ninja%21", output);
+		Assert.Contains ("button ButtonStartEasy", Player.LastShow (output));
+	}
+
+	[Fact]
+	public void TheLKeyRaisesTheRankWithItsBanner ()
+	{
+		string output = Player.Play (READY + "key L;wait 0.1;show");
+		Assert.Contains ("ranking: achievement ACHIEVEMENT_LEVEL_04_ID 100%", output);
+		Assert.Contains ("text Signboard_XY: RankUp(Eng)", output);
+		Assert.Contains ("text Text_Level: R.4", Player.LastShow (output));
+	}
+
+	[Fact]
+	public void PauseContinuesOrGivesUpToTheTitle ()
+	{
+		string output = Player.Play (READY + "click MenuUl;show;click Continue;show;wait 0.1;click MenuUl;click GiveUp;show;click Yes;wait 0.1;show");
+		string[] shows = output.Split ("---");
+		Assert.Contains ("button ButtonContinue \"Continue\" [on]", shows [0]);
+		Assert.DoesNotContain ("ButtonContinue", shows [1]);
+		Assert.Contains ("text MyDialog: Give up this game?", shows [2]);
+		Assert.Contains ("button ButtonStartEasy", shows [3]);
+	}
+
+	[Fact]
+	public void HelpOpensFromTheTitleAndFromPlayAndGoesBack ()
+	{
+		string output = Player.Play ("wait 0.5;click Help;show;click Close;show;" + "click StartEasy;wait 2;click HelpUr;show;click Close;wait 0.1;show");
+		string[] shows = output.Split ("---");
+		Assert.Contains ("button Close \"Close\" [on]", shows [0]);
+		Assert.Contains ("button ButtonStartEasy", shows [1]);
+		Assert.Contains ("button Close", shows [2]);
+		Assert.Contains ("button HelpUr \"\" [on]", shows [3]);
+		Assert.DoesNotContain ("Close", shows [3]);
+	}
+
+	[Fact]
+	public void RecordsAndHintsSurviveARestartAndHintsCanBeReset ()
+	{
+		string prefs = Player.NewPrefs ();
+		Player.Play (READY + CHAIN + "wait 3;" + TOUCH_BOMB + "wait 14;click Back;wait 0.1", prefs);
+		string output = Player.Play ("wait 0.5;show;click Setting;show;click Yes;wait 0.1;show", prefs);
+		string[] shows = output.Split ("---");
+		Assert.Matches ("text Text_HighScoreEasy: [1-9][0-9]* pts", shows [0]);
+		Assert.Contains ("button ButtonSetting \"Reset hints\" [on]", shows [0]);
+		Assert.Contains ("text MyDialog: Show all hints again?", shows [1]);
+		Assert.Contains ("button ButtonSetting \"Reset hints\" [off]", shows [2]);
+		Assert.Contains ("button ButtonSetting \"Reset hints\" [off]", Player.Play ("wait 0.5;show", prefs));
+	}
+
+	[Fact]
+	public void TheLanguageMenuChangesTheTitleAndIsKept ()
+	{
+		string prefs = Player.NewPrefs ();
+		string output = Player.Play ("wait 0.5;click Moai;click Language;show;click 日本語;wait 0.1;show", prefs);
+		Assert.Contains ("button Cancel \"Cancel\" [on]", output);
+		Assert.Contains ("button ButtonStartEasy \"かんたん\" [on]", Player.LastShow (output));
+		Assert.Contains ("button ButtonStartEasy \"かんたん\" [on]", Player.Play ("wait 0.5;show", prefs));
+	}
+
+	[Fact]
+	public void TheSystemMenuQuitsOnQuitAndReturnsOnNo ()
+	{
+		string output = Player.Play ("wait 0.5;key Escape;show;click No;show;click Quit;click Quit;wait 2;show");
+		string[] shows = output.Split ("---");
+		Assert.Contains ("text MyDialog: Quit the game?", shows [0]);
+		Assert.Contains ("button Quit \"\" [on]", shows [1]);
+		Assert.EndsWith ("quit\n", output);
+	}
+
+	[Fact]
+	public void TheMoaiMenuOpensHelpReviewPrivacyAndCatalog ()
+	{
+		string output = Player.Play ("wait 0.5;click Moai;click Help;show;click Close;click Moai;click Review;click Moai;click Privacy policy;click Moai;click More games");
+		Assert.Contains ("button Close", output);
+		Assert.Contains ("open url: market://details?id=com.dradelix.ninja", output);
+		Assert.Contains ("open url: http://privacy.example/policy", output);
+		Assert.Contains ("open url: http://short.example/android", output);
+	}
+
+	[Fact]
+	public void QuittingSchedulesOneNotificationFourToSevenDaysAhead ()
+	{
+		string output = Player.Play ("wait 0.5");
+		Match m = Regex.Match (output, "notify: #0 at (\\S+ \\S+) \"The ninjas are waiting\"");
+		Assert.True (m.Success);
+		double days = (System.DateTime.Parse (m.Groups [1].Value) - System.DateTime.Now).TotalDays;
+		Assert.InRange (days, 3, 8);
+		Assert.Single (Regex.Matches (output, "notify:"));
 	}
 }
