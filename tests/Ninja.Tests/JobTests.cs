@@ -147,12 +147,14 @@ public class JobTests
 	}
 
 	[Fact]
-	public void TheSystemMenuQuitsOnQuitAndReturnsOnNo ()
+	public void TheSystemMenuQuitsOnQuitAndReturnsOnNoOrATapOutside ()
 	{
-		string output = Player.Play ("wait 0.5;key Escape;show;click No;show;click Quit;click Quit;wait 2;show");
+		string output = Player.Play ("wait 0.5;key Escape;show;click No;show;key Escape;tap 240 400;show;tap 5 5;show;click Quit;click Quit;wait 2;show");
 		string[] shows = output.Split ("---");
 		Assert.Contains ("text MyDialog: Quit the game?", shows [0]);
 		Assert.Contains ("button Quit \"\" [on]", shows [1]);
+		Assert.Contains ("text MyDialog", shows [2]);
+		Assert.DoesNotContain ("text MyDialog", shows [3]);
 		Assert.EndsWith ("quit\n", output);
 	}
 
