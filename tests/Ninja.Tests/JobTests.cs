@@ -126,10 +126,14 @@ public class JobTests
 	public void RecordsAndHintsSurviveARestartAndHintsCanBeReset ()
 	{
 		string prefs = Player.NewPrefs ();
-		Player.Play (READY + CHAIN + "wait 3;" + TOUCH_BOMB + "wait 14;click Back;wait 0.1", prefs);
+		string result = Player.Play (READY + CHAIN + "wait 3;" + TOUCH_BOMB + "wait 14;show;click Share;click Back;wait 0.1", prefs);
+		int coins = int.Parse (Regex.Match (result, "text Text_Coin: (\\d+) coins").Groups [1].Value);
+		Assert.Contains ("text Text_Score: " + coins * 3 + " pts", result);
+		Assert.Contains ("Chain%20Ninja", result);
+		Assert.Contains ("%20" + coins * 3 + "%20", result);
 		string output = Player.Play ("wait 0.5;show;click Setting;show;click Yes;wait 0.1;show", prefs);
 		string[] shows = output.Split ("---");
-		Assert.Matches ("text Text_HighScoreEasy: [1-9][0-9]* pts", shows [0]);
+		Assert.Contains ("text Text_HighScoreEasy: " + coins * 3 + " pts", shows [0]);
 		Assert.Contains ("button ButtonSetting \"Reset hints\" [on]", shows [0]);
 		Assert.Contains ("text MyDialog: Show all hints again?", shows [1]);
 		Assert.Contains ("button ButtonSetting \"Reset hints\" [off]", shows [2]);
@@ -143,7 +147,10 @@ public class JobTests
 		string output = Player.Play ("wait 0.5;click Moai;click Language;show;click 日本語;wait 0.1;show", prefs);
 		Assert.Contains ("button Cancel \"Cancel\" [on]", output);
 		Assert.Contains ("button ButtonStartEasy \"かんたん\" [on]", Player.LastShow (output));
-		Assert.Contains ("button ButtonStartEasy \"かんたん\" [on]", Player.Play ("wait 0.5;show", prefs));
+		string game = Player.Play ("wait 0.5;show;click StartEasy;wait 0.1;show", prefs);
+		Assert.Contains ("button ButtonStartEasy \"かんたん\" [on]", game);
+		Assert.Contains ("text Text_Coins: 0両", game);
+		Assert.Contains ("text Text_Level: 3段", game);
 	}
 
 	[Fact]
@@ -177,5 +184,23 @@ public class JobTests
 		double days = (System.DateTime.Parse (m.Groups [1].Value) - System.DateTime.Now).TotalDays;
 		Assert.InRange (days, 3, 8);
 		Assert.Single (Regex.Matches (output, "notify:"));
+	}
+
+	[Fact]
+	public void ALongerChainPaysMoreAndEarnsPraise ()
+	{
+		string output = Player.Play (READY + "down 177 86;wait 0.05;move 153 157;wait 0.05;move 232 151;wait 0.05;move 239 86;wait 0.05;move 304 175;wait 0.05;up;wait 3;show");
+		Assert.Contains ("sound Sound/SE/Coin/Coin_Middle", output);
+		Assert.Contains ("sound Sound/SE/Combo/0_Good", output);
+		Assert.Contains ("text Text_Coins: ●9", Player.LastShow (output));
+	}
+
+	[Fact]
+	public void RanksStopAtTen ()
+	{
+		string output = Player.Play (READY + string.Concat (System.Linq.Enumerable.Repeat ("key L;wait 0.1;", 9)) + "show");
+		Assert.Contains ("ACHIEVEMENT_LEVEL_10_ID", output);
+		Assert.Single (Regex.Matches (output, "ACHIEVEMENT_LEVEL_10_ID"));
+		Assert.Contains ("text Text_Level: R.10", Player.LastShow (output));
 	}
 }
