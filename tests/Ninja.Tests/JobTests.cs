@@ -203,4 +203,24 @@ public class JobTests
 		Assert.Single (Regex.Matches (output, "ACHIEVEMENT_LEVEL_10_ID"));
 		Assert.Contains ("text Text_Level: R.10", Player.LastShow (output));
 	}
+
+	[Fact]
+	public void AHeadTakesEveryNinjaOfItsColourWithIt ()
+	{
+		string hard = "wait 0.5;click StartHard;wait 12;tap 240 400;wait 7;tap 240 400;wait 7;tap 240 400;wait 7;tap 240 400;wait 0.5;";
+		Assert.Contains ("piece Ball(Yellow) at 99 210 HeadMark", Player.Play (hard + "show"));
+		string output = Player.Play (hard + "down 99 210;wait 0.05;move 357 209;wait 0.05;move 42 324;wait 0.05;up;wait 4;show");
+		Assert.Contains ("sound Sound/SE/EnemyDeadHead", output);
+		Assert.Equal (6, Regex.Matches (output, "sound Sound/SE/Explosion").Count);
+		Assert.DoesNotMatch ("Yellow\\) at \\d+ [1-5]\\d\\d\\b", Player.LastShow (output));
+	}
+
+	[Fact]
+	public void ABombsFuseRunsOutAndEndsTheGame ()
+	{
+		string output = Player.Play (READY + string.Concat (System.Linq.Enumerable.Repeat ("wait 6;tap 240 400;", 8)) + "wait 6;show");
+		Assert.Contains ("sound Sound/SE/BombCount", output);
+		Assert.Contains ("sound Sound/SE/ExplodeBomb", output);
+		Assert.Contains ("text Text_Score: 0 pts", Player.LastShow (output));
+	}
 }
