@@ -223,4 +223,15 @@ public class JobTests
 		Assert.Contains ("sound Sound/SE/ExplodeBomb", output);
 		Assert.Contains ("text Text_Score: 0 pts", Player.LastShow (output));
 	}
+
+	[Fact]
+	public void EveryFifthTitleAsksForAReviewUntilOneIsGiven ()
+	{
+		string prefs = Player.NewPrefs ();
+		for (int i = 0; i < 4; i++) Assert.DoesNotContain ("Enjoying", Player.Play ("wait 0.5;show", prefs));
+		string output = Player.Play ("wait 0.5;show;click Review", prefs);
+		Assert.Contains ("text MyDialog: Enjoying the game? Please review it.", output);
+		Assert.Contains ("open url: market://details?id=com.dradelix.ninja", output);
+		for (int i = 0; i < 5; i++) Assert.DoesNotContain ("Enjoying", Player.Play ("wait 0.5;show", prefs));
+	}
 }
