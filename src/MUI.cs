@@ -139,9 +139,10 @@ public static class MUI
 				} else {
 					width = BUTTON_WIDTH;
 				}
-				if (label.StartsWith ("{") || label.StartsWith ("@")) label = Localize.GetText (label.Substring (1));
+				string name = label.TrimStart ('{', '@');
+				if (name != label) label = Localize.GetText (name);
 
-				GameObject button = new GameObject (label, typeof (RectTransform), typeof (Button));
+				GameObject button = new GameObject (name, typeof (RectTransform), typeof (Button));
 				button.transform.parent = obj.transform;
 				button.transform.localPosition = new Vector3 (x + width / 2, y, 0);
 				((RectTransform)button.transform).sizeDelta = new Vector2 (width, BUTTON_HEIGHT);
