@@ -132,7 +132,7 @@ public static class MUI
 			foreach (string entry in buttons) {
 				if (entry == "-") continue;
 				string label = entry.TrimEnd ('|');
-				float width = BUTTON_WIDTH;
+				float width;
 				int open = label.LastIndexOf ('(');
 				if (open > 0 && label.EndsWith (")") && float.TryParse (label.Substring (open + 1, label.Length - open - 2), out width)) {
 					label = label.Substring (0, open);
