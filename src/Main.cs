@@ -25,7 +25,7 @@ public static class Program
 
 		RegisterPrefabs ();
 
-		Game game = new GameObject ("Game", typeof (MyTouch), typeof (Game)).GetComponent<Game> ();
+		Game game = new GameObject ("Game", typeof (Game), typeof (MyTouch)).GetComponent<Game> ();
 		game.TitleCanvas = Canvas ("Title", "ButtonStartEasy", "ButtonStartNormal", "ButtonStartHard", "ButtonHelp", "ButtonSetting", "Text_HighScoreEasy", "Text_HighScoreNormal", "Text_HighScoreHard");
 		game.PlayCanvas = Canvas ("Play", "Text_Coins", "Text_Level");
 		game.PauseCanvas = Canvas ("Pause", "ButtonGiveUp", "ButtonContinue");

@@ -1,6 +1,6 @@
 /*
- * Reads the pointer before the game does each frame: selectedGameObject is the falling piece
- * under the held pointer, else null. Touches are ignored while Game.touchLock runs down.
+ * Reads the pointer after the game and before the pieces each frame: selectedGameObject is the
+ * falling piece under the held pointer, else null. Touches are ignored while Game.touchLock runs down.
  */
 using UnityEngine;
 

@@ -6,7 +6,7 @@ public class JobTests
 {
 	/// <summary>An Easy game with its first two hints (ninja, bomb) dismissed; seed 1 lays reds at the bottom.</summary>
 	const string READY = "wait 0.5;click StartEasy;wait 12;tap 240 400;wait 7;tap 240 400;wait 0.5;";
-	const string CHAIN = "down 177 86;move 153 157;move 232 151;move 239 86;up;";
+	const string CHAIN = "down 177 86;move 153 157;move 232 151;up;";
 	const string TOUCH_BOMB = "down 36 243;wait 0.1;up;";
 
 	[Fact]
