@@ -1,6 +1,7 @@
 /*
  * One ninja of the title's intro: it waits its turn by slot, runs across the screen in its
- * colour and goes. When the last of them has gone, the title moves on to its advertise step.
+ * colour and goes; it waits while help is open. When the last of them has gone, the title moves
+ * on to its advertise step.
  */
 using UnityEngine;
 
@@ -22,6 +23,7 @@ public class Intro : MonoBehaviour
 
 	void Update ()
 	{
+		if (Game.scene == Game.SCENE.HELP) return;
 		if (Game.scene != Game.SCENE.TITLE) {
 			Destroy (gameObject);
 			return;

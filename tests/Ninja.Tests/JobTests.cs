@@ -113,13 +113,14 @@ public class JobTests
 	[Fact]
 	public void HelpOpensFromTheTitleAndFromPlayAndGoesBack ()
 	{
-		string output = Player.Play ("wait 0.5;click Help;show;click Close;show;" + "click StartEasy;wait 2;click HelpUr;show;click Close;wait 0.1;show");
+		string output = Player.Play ("wait 1.5;click Help;show;click Close;show;wait 8;show;" + "click StartEasy;wait 2;click HelpUr;show;click Close;wait 0.1;show");
 		string[] shows = output.Split ("---");
 		Assert.Contains ("button Close \"Close\" [on]", shows [0]);
 		Assert.Contains ("button ButtonStartEasy", shows [1]);
-		Assert.Contains ("button Close", shows [2]);
-		Assert.Contains ("button HelpUr \"\" [on]", shows [3]);
-		Assert.DoesNotContain ("Close", shows [3]);
+		Assert.Contains ("ads: banner shown", shows [2]);
+		Assert.Contains ("button Close \"Close\" [on]", shows [3]);
+		Assert.Contains ("button HelpUr \"\" [on]", shows [4]);
+		Assert.DoesNotContain ("Close", shows [4]);
 	}
 
 	[Fact]
