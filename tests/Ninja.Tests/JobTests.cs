@@ -169,8 +169,11 @@ public class JobTests
 	[Fact]
 	public void TheMoaiMenuOpensHelpReviewPrivacyAndCatalog ()
 	{
-		string output = Player.Play ("wait 0.5;click Moai;click Help;show;click Close;click Moai;click Review;click Moai;click Privacy policy;click Moai;click More games");
-		Assert.Contains ("button Close", output);
+		string output = Player.Play ("wait 0.5;click Moai;click Help;show;click Close;wait 0.1;show;click Moai;click Review;click Moai;click Privacy policy;click Moai;click More games");
+		string[] shows = output.Split ("---");
+		Assert.Contains ("button Close \"Close\" [on]", shows [0]);
+		Assert.Contains ("button ButtonStartEasy", shows [1]);
+		Assert.DoesNotContain ("Close", shows [1]);
 		Assert.Contains ("open url: market://details?id=com.dradelix.ninja", output);
 		Assert.Contains ("open url: http://privacy.example/policy", output);
 		Assert.Contains ("open url: http://short.example/android", output);
