@@ -158,6 +158,14 @@ public static class MUI
 					y -= BUTTON_HEIGHT;
 				}
 			}
+		} else {
+			// A kept dialog reads its labels again, in the language of now.
+			int index = 0;
+			foreach (string entry in buttons) {
+				if (entry == "-") continue;
+				Transform button = obj.transform.GetChild (index++);
+				if (entry [0] == '{' || entry [0] == '@') button.Find ("Label").GetComponent<Text> ().text = Localize.GetText (button.name);
+			}
 		}
 		obj.SetActive (true);
 		dialog = keptDialog = obj;

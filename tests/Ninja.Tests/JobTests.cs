@@ -145,9 +145,11 @@ public class JobTests
 	public void TheLanguageMenuChangesTheTitleAndIsKept ()
 	{
 		string prefs = Player.NewPrefs ();
-		string output = Player.Play ("wait 0.5;click Moai;click Language;show;click 日本語;wait 0.1;show", prefs);
-		Assert.Contains ("button Cancel \"Cancel\" [on]", output);
-		Assert.Contains ("button ButtonStartEasy \"かんたん\" [on]", Player.LastShow (output));
+		string output = Player.Play ("wait 0.5;click Moai;click Language;show;click 日本語;wait 0.1;show;click Moai;click 言語;show", prefs);
+		string[] shows = output.Split ("---");
+		Assert.Contains ("button Cancel \"Cancel\" [on]", shows [0]);
+		Assert.Contains ("button ButtonStartEasy \"かんたん\" [on]", shows [1]);
+		Assert.Contains ("button Cancel \"キャンセル\" [on]", shows [2]);
 		string game = Player.Play ("wait 0.5;show;click StartEasy;wait 0.1;show", prefs);
 		Assert.Contains ("button ButtonStartEasy \"かんたん\" [on]", game);
 		Assert.Contains ("text Text_Coins: 0両", game);
