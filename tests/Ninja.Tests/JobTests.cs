@@ -182,13 +182,14 @@ public class JobTests
 	}
 
 	[Fact]
-	public void QuittingSchedulesOneNotificationFourToSevenDaysAhead ()
+	public void GoingToTheBackgroundSchedulesOneNotificationFourToSevenDaysAhead ()
 	{
-		string output = Player.Play ("wait 0.5");
-		Match m = Regex.Match (output, "notify: #0 at (\\S+ \\S+) \"The ninjas are waiting\"");
+		string output = Player.Play ("wait 0.5;background;show;wait 0.5");
+		Match m = Regex.Match (output.Split ("---") [0], "notify: #0 at (\\S+ \\S+) \"The ninjas are waiting\"");
 		Assert.True (m.Success);
-		double days = (System.DateTime.Parse (m.Groups [1].Value) - System.DateTime.Now).TotalDays;
-		Assert.InRange (days, 3, 8);
+		System.DateTime time = System.DateTime.Parse (m.Groups [1].Value);
+		Assert.InRange ((time - System.DateTime.Now).TotalDays, 3, 8);
+		Assert.InRange (time.Hour, 8, 20);
 		Assert.Single (Regex.Matches (output, "notify:"));
 	}
 
