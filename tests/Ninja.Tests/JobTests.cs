@@ -55,6 +55,12 @@ public class JobTests
 		Assert.Equal (3, Regex.Matches (output, "sound Sound/SE/Slash").Count);
 		Assert.Contains ("sound Sound/SE/Coin/Coin_Small", output);
 		Assert.Matches ("text Text_Coins: ●[1-9]", Player.LastShow (output));
+		// Seed 5: three greens struck on the pile leave their coins there until the reds below go.
+		string[] pile = Player.Play (READY + "down 123 143;wait 0.05;move 187 144;wait 0.05;move 58 159;wait 0.05;up;wait 0.6;show;wait 5;tap 240 400;wait 3;"
+			+ "down 103 85;wait 0.05;move 164 86;wait 0.05;move 37 92;wait 0.05;up;wait 6;tap 240 400;wait 6;show", seed: 5).Split ("---");
+		Assert.Contains ("text Text_Coins: ●0", pile [0]);
+		Assert.Contains ("text Signboard_XY: Coins reach the floor / to be collected.", pile [0]);
+		Assert.Contains ("text Text_Coins: ●6", pile [1]);
 	}
 
 	[Fact]
@@ -196,10 +202,11 @@ public class JobTests
 	[Fact]
 	public void ALongerChainPaysMoreAndEarnsPraise ()
 	{
-		string output = Player.Play (READY + "down 177 86;wait 0.05;move 153 157;wait 0.05;move 232 151;wait 0.05;move 239 86;wait 0.05;move 304 175;wait 0.05;up;wait 3;show");
+		// The fifth piece, on the floor, pays the middle coin; the coin hint is dismissed on the way.
+		string output = Player.Play (READY + "down 153 157;wait 0.05;move 232 151;wait 0.05;move 304 175;wait 0.05;move 239 86;wait 0.05;move 177 86;wait 0.05;up;wait 6;tap 240 400;wait 4;show");
 		Assert.Contains ("sound Sound/SE/Coin/Coin_Middle", output);
 		Assert.Contains ("sound Sound/SE/Combo/0_Good", output);
-		Assert.Contains ("text Text_Coins: ●9", Player.LastShow (output));
+		Assert.Contains ("text Text_Coins: ●8", Player.LastShow (output));
 	}
 
 	[Fact]
