@@ -1170,13 +1170,13 @@ public class Game : MonoBehaviour {
 	}
 	
 	static void LevelChange(int lvl) {
-		// Levels outside 3 to 10 are ignored and the level timer is not reset. A valid level
-		// resets levelCount, loads its stage row and updates the label: level 4 shows as 4段 in
-		// Japanese and R.4 otherwise. It then reports the achievement and shows the banner.
+		// Any request resets levelCount, so level 10 keeps dropping; levels outside 3 to 10 are
+		// then ignored. A valid level loads its stage row and updates the label: level 4 shows as
+		// 4段 in Japanese and R.4 otherwise. It then reports the achievement and shows the banner.
+		levelCount = 0;
 		if (lvl > 10) return;
 		if (lvl < MIN_LEVEL) return;
 		level = lvl;
-		levelCount = 0;
 		SetStageParameter(lvl);
 		
 		if (Localize.language == SystemLanguage.Japanese) {

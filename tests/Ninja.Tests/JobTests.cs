@@ -216,6 +216,14 @@ public class JobTests
 		Assert.Contains ("ACHIEVEMENT_LEVEL_10_ID", output);
 		Assert.Single (Regex.Matches (output, "ACHIEVEMENT_LEVEL_10_ID"));
 		Assert.Contains ("text Text_Level: R.10", Player.LastShow (output));
+
+		// Past 30 seconds at rank 10, the space a head's strike clears is filled by new drops.
+		output = Player.Play ("wait 0.5;click StartEasy;wait 1;" + string.Concat (System.Linq.Enumerable.Repeat ("key L;wait 0.1;", 7))
+			+ string.Concat (System.Linq.Enumerable.Repeat ("wait 1;tap 240 400;", 55))
+			+ "down 255 799;wait 0.05;move 188 821;wait 0.05;move 135 868;wait 0.05;up;wait 6;tap 240 400;wait 1;show;wait 1.5;show");
+		string[] shows = output.Split ("---");
+		Assert.Contains ("sound Sound/SE/EnemyDeadHead", shows [0]);
+		Assert.True (Regex.Matches (shows [1], "piece Ball").Count > Regex.Matches (shows [0], "piece Ball").Count);
 	}
 
 	[Fact]
