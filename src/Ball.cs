@@ -294,7 +294,7 @@ public class Ball : MonoBehaviour
 			}
 
 			// 削除
-			if (e <= 1.0f)
+			if (sizeCount < 0)
 			{
 				Dead (true);
 				return;
