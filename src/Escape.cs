@@ -84,4 +84,10 @@ public class Escape : MonoBehaviour
 		}
 			
 	}
+
+	// The tint made the renderer's material its own copy, so it goes with the object.
+	private void OnDestroy ()
+	{
+		Destroy (cmpRen.material);
+	}
 }
