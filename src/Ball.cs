@@ -318,14 +318,14 @@ public class Ball : MonoBehaviour
 				cmpRen.material.SetColor ("_TintColor", new Color (0.5f, 0.5f, 0.5f, 0.25f));
 				fadeFr = 0.25f;
 			}
-			else if (20 <= fadeCount && fadeCount < COUNT_DOWN_START)
+			else if (20 <= fadeCount && fadeCount < 30.0f)
 			{
 				float e = Mathf.Lerp (0.25f, 0.0f, (fadeCount - 20.0f) / 10.0f);
 				cmpRen.material.SetColor ("_TintColor", new Color (0.5f, 0.5f, 0.5f, e));
 			}
 
 			fadeCount += Time.deltaTime;
-			if (COUNT_DOWN_START <= fadeCount)
+			if (30.0f <= fadeCount)
 			{
 				Destroy (this.gameObject);
 				return;

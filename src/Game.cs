@@ -1651,7 +1651,7 @@ public class Game : MonoBehaviour {
 		} else {
 			scrSignboard[0].SetMaterial("RankUp" + Localize.footer);
 		}
-		scrSignboard[0].Init(new Vector3(0.5f, 0.5f, OVERFLOW_LINE));
+		scrSignboard[0].Init(new Vector3(0.5f, 0.5f, 10f));
 		scrSignboard[0].SetScaleFitX(0.9f);
 		scrSignboard[0].AddFadeIn(0f, 0f);
 		scrSignboard[0].AddSound(0.5f, SE.START);
@@ -1668,11 +1668,11 @@ public class Game : MonoBehaviour {
 		} else {
 			scrSignboard[1].SetMaterial("Introduce/Level_" + lvl.ToString("00"));
 		}
-		scrSignboard[1].Init(new Vector3(1.5f, 0.4f, OVERFLOW_LINE));
+		scrSignboard[1].Init(new Vector3(1.5f, 0.4f, 10f));
 		scrSignboard[1].SetScaleFitX(0.9f);
 		scrSignboard[1].AddFadeIn(0f, 0f);
-		scrSignboard[1].AddMove(0f, 0.5f, new Vector3(0.5f, 0.4f, OVERFLOW_LINE));
-		scrSignboard[1].AddMove(4f, 1f, new Vector3(0.5f, 0.3f, OVERFLOW_LINE));
+		scrSignboard[1].AddMove(0f, 0.5f, new Vector3(0.5f, 0.4f, 10f));
+		scrSignboard[1].AddMove(4f, 1f, new Vector3(0.5f, 0.3f, 10f));
 		scrSignboard[1].AddFadeOut(4.5f, 0.5f);
 		scrSignboard[1].AddEnd(5f);
 	}
@@ -1758,17 +1758,17 @@ public class Game : MonoBehaviour {
 	//	データセット
 	void DataSet() {
 		// Rows for levels 3 to 10. Colours rise from 3 to 10, the head rate from 0 to 7 and the
-		// bomb cap falls from 10 to 7. The bomb rate argument is 20 for level 3, GENERATE_POS_Y
-		// (15) for level 4 and OVERFLOW_LINE (10) from level 5.
+		// bomb cap falls from 10 to 7. The bomb rate is 20 for level 3, 15 for level 4 and 10 from
+		// level 5.
 		int i = 0;
 		SetStageData(i++, 3, 0f, 20f, 10);
-		SetStageData(i++, 4, 0f, GENERATE_POS_Y, 9);
-		SetStageData(i++, 5, 0f, OVERFLOW_LINE, 9);
-		SetStageData(i++, 6, 3f, OVERFLOW_LINE, 8);
-		SetStageData(i++, 7, 4f, OVERFLOW_LINE, 8);
-		SetStageData(i++, 8, 5f, OVERFLOW_LINE, 7);
-		SetStageData(i++, 9, 6f, OVERFLOW_LINE, 7);
-		SetStageData(i++, 10, 7f, OVERFLOW_LINE, 7);
+		SetStageData(i++, 4, 0f, 15f, 9);
+		SetStageData(i++, 5, 0f, 10f, 9);
+		SetStageData(i++, 6, 3f, 10f, 8);
+		SetStageData(i++, 7, 4f, 10f, 8);
+		SetStageData(i++, 8, 5f, 10f, 7);
+		SetStageData(i++, 9, 6f, 10f, 7);
+		SetStageData(i++, 10, 7f, 10f, 7);
 	}
 
 	//	ステージ設定データなどセット

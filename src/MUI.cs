@@ -64,7 +64,7 @@ public static class MUI
 	{
 		string footer = Localize.footer;
 		if (footer != string.Empty && System.Array.IndexOf (balloonLanguages, footer) < 0) footer = balloonLanguages [0];
-		board.Init (new Vector3 (Mathf.Clamp (viewport.x, 0.25f, 0.75f), Mathf.Clamp (viewport.y, 0.15f, 0.85f), Game.OVERFLOW_LINE));
+		board.Init (new Vector3 (Mathf.Clamp (viewport.x, 0.25f, 0.75f), Mathf.Clamp (viewport.y, 0.15f, 0.85f), 10f));
 		board.SetMaterial ("Balloon" + footer);
 		board.GetComponent<Text> ().text = Localize.GetTextMulti (key);
 		board.AddFadeIn (0f, 0.25f);
