@@ -603,7 +603,7 @@ public class Ball : MonoBehaviour
 		{
 		case TYPE.NINJA:
 			// rateHead is a percent chance, so 25 makes about one character in four a head.
-			if (0.0f <= rateHead) IsHead = ((UnityEngine.Random.Range (0.0f, 100.0f) < rateHead) ? true : false);
+			if (0.0f <= rateHead) IsHead = UnityEngine.Random.Range (0.0f, 100.0f) < rateHead;
 			this.name = "Ball(" + Game.ninjaName [(int)col] + ")";
 			color = col;
 

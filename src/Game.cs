@@ -619,22 +619,22 @@ public class Game : MonoBehaviour {
 			return;
 		}
 		//	各画面コーナーボタン
-		if (moaiButton.CallEveryFrame(scene == SCENE.TITLE ? true : false)) {
+		if (moaiButton.CallEveryFrame(scene == SCENE.TITLE)) {
 			MIO.ToTorvirioMenu(true);
 			return;
 		}
 		// Every frame, each corner button is told whether it is active in the current scene: Moai
 		// on the title, menu and help in GAME or STILL, and quit on the title except on iPhone and
 		// the macOS editor. The first button that reports a press acts and ends the frame.
-		if (menuButton.CallEveryFrame((scene == SCENE.GAME || scene == SCENE.STILL) ? true : false)) {
+		if (menuButton.CallEveryFrame(scene == SCENE.GAME || scene == SCENE.STILL)) {
 			ToPause();
 			return;
 		}
-		if (helpButton.CallEveryFrame((scene == SCENE.GAME || scene == SCENE.STILL) ? true : false)) {
+		if (helpButton.CallEveryFrame(scene == SCENE.GAME || scene == SCENE.STILL)) {
 			ToHelp(true);
 			return;
 		}
-		if (quitButton.CallEveryFrame(scene == SCENE.TITLE && Application.platform != RuntimePlatform.IPhonePlayer && Application.platform != RuntimePlatform.OSXEditor ? true : false)) {
+		if (quitButton.CallEveryFrame(scene == SCENE.TITLE && Application.platform != RuntimePlatform.IPhonePlayer && Application.platform != RuntimePlatform.OSXEditor)) {
 			MIO.ToSystemMenu();
 			return;
 		}
@@ -752,7 +752,7 @@ public class Game : MonoBehaviour {
 		// The int overload of Random.Range excludes its upper bound, so the colour is 0 to
 		// nowColors - 1; a colour is passed for bombs as well.
 		Ball.COLOR colorGenerate = (Ball.COLOR)UnityEngine.Random.Range(0, nowColors);
-		newBall = (GameObject)Instantiate(PfBall[(int)typeGenerate]);
+		newBall = Instantiate(PfBall[(int)typeGenerate]);
 		newBall.transform.position = posGenerate;
 		newBall.transform.Rotate(new Vector3(0, 0, UnityEngine.Random.Range(0f, 360f)));
 		newBall.transform.localScale = new Vector3(sizeGenerate, sizeGenerate, sizeGenerate);
@@ -855,7 +855,7 @@ public class Game : MonoBehaviour {
 			// tapStartPos in viewport units and starts an empty chain.
 			if (Input.GetMouseButtonDown(0)) {
 				Release(false);
-				GameObject obj = (GameObject)Instantiate(PfPrtTouch);
+				GameObject obj = Instantiate(PfPrtTouch);
 				obj.transform.position = objCursor.transform.position;
 				tapStartPos = Camera.main.ScreenToViewportPoint(posInput);
 				selectOrder = new GameObject[0];
@@ -1223,7 +1223,7 @@ public class Game : MonoBehaviour {
 		Music.Play(BGM.TITLE);
 		Sound.Play(SE.TITLE_CALL);
 		// The hint reset button works only when at least one hint has been seen.
-		buttonTitleSetting.interactable = (CheckHinted()) ? true : false;
+		buttonTitleSetting.interactable = CheckHinted();
 		
 		MIO.tweetText = GetTweetText(true);
 		// The title background takes the game background's position and scale, then the two swap
@@ -1406,7 +1406,7 @@ public class Game : MonoBehaviour {
 				subScene = SCENE.DISP_LEVEL;
 				sceneCount = 0f;
 				textResultCoin.text = coins.ToString("#,##0") + " " + Localize.GetText("UnitCoin");
-				GameObject resultCoin = (GameObject)GameObject.Instantiate(PfPrtResultDisp);
+				GameObject resultCoin = GameObject.Instantiate(PfPrtResultDisp);
 				resultCoin.transform.position = textResultCoin.gameObject.GetComponent<RectTransform>().position + new Vector3(0,0,-3);
 				
 				MyGuiEffect ef = MyObject.GetChildFromAll(canvasResult, "PanelCoin").GetComponent<MyGuiEffect>();
@@ -1425,7 +1425,7 @@ public class Game : MonoBehaviour {
 				// 1,200 coins at rank 5 gives a score of 6,000.
 				score = coins * level;
 				
-				GameObject resultLevel = (GameObject)GameObject.Instantiate(PfPrtResultDisp);
+				GameObject resultLevel = GameObject.Instantiate(PfPrtResultDisp);
 				resultLevel.transform.position = textResultLevel.gameObject.GetComponent<RectTransform>().position + new Vector3(0,0,-3);
 				
 				MyGuiEffect ef = MyObject.GetChildFromAll(canvasResult, "PanelLevel").GetComponent<MyGuiEffect>();
@@ -1440,7 +1440,7 @@ public class Game : MonoBehaviour {
 				subScene = SCENE.ECHO;
 				sceneCount = 0f;
 				textResultScore.text = score.ToString("#,##0") + " " + Localize.GetText("UnitScore");
-				GameObject resultScore = (GameObject)GameObject.Instantiate(PfPrtResultDisp);
+				GameObject resultScore = GameObject.Instantiate(PfPrtResultDisp);
 				resultScore.transform.position = textResultScore.gameObject.GetComponent<RectTransform>().position + new Vector3(0,0,-3);
 
 				MyGuiEffect ef = MyObject.GetChildFromAll(canvasResult, "PanelScore").GetComponent<MyGuiEffect>();
@@ -1464,7 +1464,7 @@ public class Game : MonoBehaviour {
 				subScene = SCENE.ECHO;
 				sceneCount = 0f;
 				rawResultNew.gameObject.SetActive(true);
-				GameObject resultNew = (GameObject)GameObject.Instantiate(PfPrtNewRecord);
+				GameObject resultNew = GameObject.Instantiate(PfPrtNewRecord);
 				resultNew.transform.position = rawResultNew.gameObject.GetComponent<RectTransform>().position + new Vector3(0,0,-3);
 				Sound.Play(SE.HIGH_SCORE);
 			}
@@ -1698,8 +1698,8 @@ public class Game : MonoBehaviour {
 		}
 		
 		if (numCombo >= 0) {
-			Sound.Play((SE)((int)SE.COMBO + numCombo));
-			Popup popup = ((GameObject)Instantiate(PfPopComboPraise)).GetComponent<Popup>();
+			Sound.Play(SE.COMBO + numCombo);
+			Popup popup = Instantiate(PfPopComboPraise).GetComponent<Popup>();
 			popup.Set(new Vector2(1.0f, 0.9f),strCombo);
 		}
 		
@@ -1720,7 +1720,7 @@ public class Game : MonoBehaviour {
 			Destroy(go);
 		}
 		
-		Popup popup = ((GameObject)Instantiate(PfPopCombo)).GetComponent<Popup>();
+		Popup popup = Instantiate(PfPopCombo).GetComponent<Popup>();
 		popup.Set(new Vector2(0f, 0.9f), combo.ToString() + " Hit!");
 	}
 
@@ -1739,7 +1739,7 @@ public class Game : MonoBehaviour {
 		// The start rotation is random between angA and angB degrees converted to radians;
 		// ToGameStart's 90, 90 gives a fixed π/2.
 		Vector3 center = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0f));
-		GameObject sword = (GameObject)Instantiate(PfPrtBySword);
+		GameObject sword = Instantiate(PfPrtBySword);
 		sword.transform.position = new Vector3(center.x, center.y, -4f);
 		ParticleSystem.MainModule mainModule = sword.GetComponent<ParticleSystem>().main;
 		mainModule.startRotation = UnityEngine.Random.Range(angA * Mathf.Deg2Rad, angB * Mathf.Deg2Rad);
@@ -1748,7 +1748,7 @@ public class Game : MonoBehaviour {
 			          
 	public static void DispDamageByShuriken() {
 		Vector3 center = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0f));
-		GameObject shuriken = (GameObject)Instantiate(PfPrtByShuriken);
+		GameObject shuriken = Instantiate(PfPrtByShuriken);
 		shuriken.transform.position = new Vector3(center.x, center.y, -4f);
 		ParticleSystem.MainModule mainModule = shuriken.GetComponent<ParticleSystem>().main;
 		mainModule.startRotation = UnityEngine.Random.Range(0f, 360f);
