@@ -760,15 +760,15 @@ public class Game : MonoBehaviour {
 		// The mass ends as the square of the disc area: size 1.2 gives radius 0.6, area about
 		// 1.131 and mass about 1.28.
 		newBall.GetComponent<Rigidbody>().mass = Mathf.Pow(Mathf.Pow(sizeGenerate / 2, 2) * Mathf.PI, 2);
-		Ball scripGenerate = newBall.GetComponent<Ball>();
-		scripGenerate.SetUp(typeGenerate, colorGenerate, stageRateHead);
+		Ball scrGenerate = newBall.GetComponent<Ball>();
+		scrGenerate.SetUp(typeGenerate, colorGenerate, stageRateHead);
 
 		// The ninja hint is tried once 15 objects are falling; if it was already shown, a ball
 		// spawned with IsHead triggers the head hint instead.
 		switch (typeGenerate) {
 		case Ball.TYPE.NINJA:
 			if (startCount >= 15 && !ToHint(Hint.NINJA, Vector3.zero, newBall)) {
-				if (scripGenerate.IsHead) ToHint(Hint.HEAD, Vector3.zero, newBall);
+				if (scrGenerate.IsHead) ToHint(Hint.HEAD, Vector3.zero, newBall);
 			}
 			break;
 		case Ball.TYPE.BOMB:
@@ -955,11 +955,11 @@ public class Game : MonoBehaviour {
 		if (scrB.type != Ball.TYPE.NINJA) return;
 		if (scrA.color == scrB.color) return;
 
-		Ball.COLOR swp = scrA.color;
-		Ball.COLOR bws = scrB.color;
+		Ball.COLOR colorA = scrA.color;
+		Ball.COLOR colorB = scrB.color;
 
-		scrA.SetUp(Ball.TYPE.NINJA, bws, -1f);
-		scrB.SetUp(Ball.TYPE.NINJA, swp, -1f);
+		scrA.SetUp(Ball.TYPE.NINJA, colorB, -1f);
+		scrB.SetUp(Ball.TYPE.NINJA, colorA, -1f);
 		Sound.Play(SE.SWAP);
 	}
 
