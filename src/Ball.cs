@@ -249,8 +249,6 @@ public class Ball : MonoBehaviour
 			// screen plane.
 			to = new Vector3 (to.x, to.y, this.transform.position.z);
 
-			float theta = Vector2.Angle (this.transform.position, to);
-
 			// 近づく
 			Vector3 end = Vector3.Normalize (to - this.transform.position) * eyeRange * this.transform.lossyScale.x;
 			end = new Vector3 (end.x, end.y, 0.0f);
@@ -314,7 +312,6 @@ public class Ball : MonoBehaviour
 			}
 			else if (6 <= fadeCount && fadeCount < 20 && fadeFr != 0.25f)
 			{
-				float e = Mathf.SmoothStep (fadeFr, fadeTo, (fadeCount - 20.0f) / 10.0f);
 				cmpRen.material.SetColor ("_TintColor", new Color (0.5f, 0.5f, 0.5f, 0.25f));
 				fadeFr = 0.25f;
 			}
@@ -351,7 +348,7 @@ public class Ball : MonoBehaviour
 				int num = (int)count + 1;
 				if (num < countNumber)
 				{
-					GameObject obj = Instantiate (Game.PfCountDown [num - 1], this.transform.position + new Vector3 (0.0f, 0.0f, -5.0f), new Quaternion ());
+					Instantiate (Game.PfCountDown [num - 1], this.transform.position + new Vector3 (0.0f, 0.0f, -5.0f), new Quaternion ());
 					countNumber = num;
 				}
 
@@ -413,7 +410,6 @@ public class Ball : MonoBehaviour
 					// release.
 					int no = 0;
 					GameObject pre = null;
-					GameObject here = null;
 					GameObject[] gameObjects = GameObject.FindGameObjectsWithTag ("Falls");
 					foreach (GameObject v in gameObjects)
 					{
@@ -428,8 +424,7 @@ public class Ball : MonoBehaviour
 
 					if (no == 1)
 					{
-						here = gameObject;
-						Game.Swap (pre, here);
+						Game.Swap (pre, gameObject);
 						Game.Release (false);
 					}
 					else

@@ -568,11 +568,6 @@ public class Game : MonoBehaviour {
 	}
 	
 	void Start_Camera() {
-		float width = Screen.width / MUI.dpi * 2.54f;
-		Vector3 ul = Camera.main.ViewportToWorldPoint(new Vector3(0, 0, 0));
-		Vector3 ur = Camera.main.ViewportToWorldPoint(new Vector3(1, 1, 0));
-		float cm_scr = (ur.x - ul.x) / width;
-
 		// screenArea is the world rectangle between the world points of screen pixels (0,0) and
 		// (width,height), stored as x, y, width, height.
 		Vector3 uls = Camera.main.ScreenToWorldPoint(new Vector2(0, 0));
@@ -705,7 +700,6 @@ public class Game : MonoBehaviour {
 		int startCount = GameObject.FindGameObjectsWithTag("Falls").Length;
 		if (countNext < DROP_INTERVAL && startCount >= 10) {
 			if (levelCount >= 5) {
-				Vector3 posLevel = Camera.main.ScreenToWorldPoint(txtLevel.transform.position);
 				if (!ToHint(Hint.LEVEL_UP, txtLevel.transform.position, null, false)) {
 					if (level >= 5) {
 						GameObject obj = GameObject.FindGameObjectsWithTag("Falls")[0];
@@ -748,11 +742,10 @@ public class Game : MonoBehaviour {
 			typeGenerate = Ball.TYPE.NINJA;
 		}
 		
-		GameObject newBall = null;
 		// The int overload of Random.Range excludes its upper bound, so the colour is 0 to
 		// nowColors - 1; a colour is passed for bombs as well.
 		Ball.COLOR colorGenerate = (Ball.COLOR)UnityEngine.Random.Range(0, nowColors);
-		newBall = Instantiate(PfBall[(int)typeGenerate]);
+		GameObject newBall = Instantiate(PfBall[(int)typeGenerate]);
 		newBall.transform.position = posGenerate;
 		newBall.transform.Rotate(new Vector3(0, 0, UnityEngine.Random.Range(0f, 360f)));
 		newBall.transform.localScale = new Vector3(sizeGenerate, sizeGenerate, sizeGenerate);
@@ -792,7 +785,6 @@ public class Game : MonoBehaviour {
 					for (int i = 0; i < target.transform.childCount; i++) {
 						if (target.transform.GetChild(i).name != "ChainSelect") continue;
 						tappingNumbers++;
-						Ball scr = target.GetComponent<Ball>();
 						break;
 					}
 				}

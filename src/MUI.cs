@@ -13,7 +13,6 @@ public static class MUI
 
 	public static PLANE planeMode = PLANE.XY;
 	public static Vector2 defaultScreenSize = new Vector2 (480, 800);
-	public static float dpi { get { return Screen.dpi; } }
 
 	//---- Fade ----//
 	class Fade : MonoBehaviour
