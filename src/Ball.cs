@@ -292,7 +292,7 @@ public class Ball : MonoBehaviour
 			}
 
 			// 削除
-			if (sizeCount < 0)
+			if (e <= 1.0f)
 			{
 				Dead (true);
 				return;

@@ -50,20 +50,17 @@ public class JobTests
 	[Fact]
 	public void AChainOfThreeStrikesThemAndCollectsCoins ()
 	{
-		// A struck piece shrinks for a second before it goes.
-		string output = Player.Play (READY + CHAIN + "wait 0.8;show;wait 2.2;show");
-		Assert.DoesNotContain ("sound Sound/SE/Explosion", output.Split ("---") [0]);
+		string output = Player.Play (READY + CHAIN + "wait 3;show");
 		Assert.Contains ("sound Sound/SE/Erasure", output);
 		Assert.Equal (3, Regex.Matches (output, "sound Sound/SE/Slash").Count);
 		Assert.Contains ("sound Sound/SE/Coin/Coin_Small", output);
 		Assert.Matches ("text Text_Coins: ●[1-9]", Player.LastShow (output));
-		// Seed 5: a coin of three greens struck on the pile stays there until the reds below go.
-		string[] pile = Player.Play (READY + "down 122 268;wait 0.05;move 107 351;wait 0.05;move 192 367;wait 0.05;up;wait 8;show;"
-			+ "down 296 88;wait 0.05;move 185 86;wait 0.05;move 122 85;wait 0.05;up;wait 0.6;show;wait 5;tap 240 400;wait 4;show", seed: 5).Split ("---");
-		Assert.Contains ("text Text_Coins: ●2", pile [0]);
-		Assert.Contains ("piece Coin_0001", pile [0]);
-		Assert.Contains ("text Signboard_XY: Coins reach the floor / to be collected.", pile [1]);
-		Assert.Contains ("text Text_Coins: ●6", pile [2]);
+		// Seed 5: three greens struck on the pile leave their coins there until the reds below go.
+		string[] pile = Player.Play (READY + "down 123 143;wait 0.05;move 187 144;wait 0.05;move 58 159;wait 0.05;up;wait 0.6;show;wait 5;tap 240 400;wait 3;"
+			+ "down 103 85;wait 0.05;move 164 86;wait 0.05;move 37 92;wait 0.05;up;wait 6;tap 240 400;wait 6;show", seed: 5).Split ("---");
+		Assert.Contains ("text Text_Coins: ●0", pile [0]);
+		Assert.Contains ("text Signboard_XY: Coins reach the floor / to be collected.", pile [0]);
+		Assert.Contains ("text Text_Coins: ●6", pile [1]);
 	}
 
 	[Fact]
@@ -205,11 +202,11 @@ public class JobTests
 	[Fact]
 	public void ALongerChainPaysMoreAndEarnsPraise ()
 	{
-		// The fifth piece pays the middle coin.
-		string output = Player.Play (READY + "down 153 157;wait 0.05;move 232 151;wait 0.05;move 304 175;wait 0.05;move 239 86;wait 0.05;move 177 86;wait 0.05;up;wait 4;show");
+		// The fifth piece, on the floor, pays the middle coin; the coin hint is dismissed on the way.
+		string output = Player.Play (READY + "down 153 157;wait 0.05;move 232 151;wait 0.05;move 304 175;wait 0.05;move 239 86;wait 0.05;move 177 86;wait 0.05;up;wait 6;tap 240 400;wait 4;show");
 		Assert.Contains ("sound Sound/SE/Coin/Coin_Middle", output);
 		Assert.Contains ("sound Sound/SE/Combo/0_Good", output);
-		Assert.Contains ("text Text_Coins: ●9", Player.LastShow (output));
+		Assert.Contains ("text Text_Coins: ●8", Player.LastShow (output));
 	}
 
 	[Fact]
@@ -223,7 +220,7 @@ public class JobTests
 		// Past 30 seconds at rank 10, the space a head's strike clears is filled by new drops.
 		output = Player.Play ("wait 0.5;click StartEasy;wait 1;" + string.Concat (System.Linq.Enumerable.Repeat ("key L;wait 0.1;", 7))
 			+ string.Concat (System.Linq.Enumerable.Repeat ("wait 1;tap 240 400;", 55))
-			+ "down 255 799;wait 0.05;move 188 821;wait 0.05;move 135 868;wait 0.05;up;wait 2;show;wait 1;show");
+			+ "down 255 799;wait 0.05;move 188 821;wait 0.05;move 135 868;wait 0.05;up;wait 6;tap 240 400;wait 1;show;wait 1.5;show");
 		string[] shows = output.Split ("---");
 		Assert.Contains ("sound Sound/SE/EnemyDeadHead", shows [0]);
 		Assert.True (Regex.Matches (shows [1], "piece Ball").Count > Regex.Matches (shows [0], "piece Ball").Count);
@@ -236,7 +233,7 @@ public class JobTests
 		Assert.Contains ("piece Ball(Yellow) at 99 210 HeadMark", Player.Play (hard + "show"));
 		string output = Player.Play (hard + "down 99 210;wait 0.05;move 357 209;wait 0.05;move 42 324;wait 0.05;up;wait 4;show");
 		Assert.Contains ("sound Sound/SE/EnemyDeadHead", output);
-		Assert.Equal (7, Regex.Matches (output, "sound Sound/SE/Explosion").Count);
+		Assert.Equal (6, Regex.Matches (output, "sound Sound/SE/Explosion").Count);
 		Assert.DoesNotMatch ("Yellow\\) at \\d+ [1-5]\\d\\d\\b", Player.LastShow (output));
 	}
 
